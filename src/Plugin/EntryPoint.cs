@@ -33,7 +33,6 @@ namespace Plugin
             }
         }
 
-        #region IDisposable Members
         private void InitializeComponents()
         {
             InitializeLogger();
@@ -66,6 +65,7 @@ namespace Plugin
                 .CreateLogger();
         }
 
+        #region IDisposable Members
         public void Dispose()
         {
             // do plugin deinitialization here
